@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Dalvavex
+{
+    public class HoldController : MonoBehaviour
+    {
+        void OnEnable()
+        {
+            GameplayController.HoldOn = true;
+        }
+
+        void OnDisable()
+        {
+            GameplayController.HoldOn = false;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Dalvavex
+{
+	public class LemFade : MonoBehaviour
+	{
+    void OnEnable()
+    {
+
+    }
+
+    void OnDisable()
+    {
+
+    }
+}
+}

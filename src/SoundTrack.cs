@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Dalvavex
+{
+    [CreateAssetMenu()]
+    public class SoundTrack : ScriptableObject {
+
+        public AudioClip[] clips;
+
+    }
+}
