@@ -85,7 +85,8 @@ internal sealed class SaveDataBinder : SerializationBinder
         typeof(Dictionary<string, KeyCode>),
         typeof(KeyValuePair<string, KeyCode>),
         typeof(KeyValuePair<string, KeyCode>[]),
-        EqualityComparer<string>.Default.GetType()
+        EqualityComparer<string>.Default.GetType(),
+        System.Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[System.String]")
     };
 
     public override System.Type BindToType(string assemblyName, string typeName)

@@ -4,6 +4,7 @@ namespace Dalvavex
 {
     public class ProjectileController : MonoBehaviour
     {
+        public enum ProjectileType {shoot, Rocket, Hover }
         public AnimationCurve velocityCurve;
         public float velocity;
         public float damage = 0;

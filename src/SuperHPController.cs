@@ -13,7 +13,7 @@ namespace Dalvavex
             ProjectileController projectileController = collision.gameObject.GetComponent<ProjectileController>();
             if (projectileController != null)
             {
-                if (projectileController.projectileType == ProjectileType.Rocket)
+                if (projectileController.projectileType == ProjectileController.ProjectileType.Rocket)
                 {
                     MissionController.SubSuperHP(projectileController.damage);
                     Destroy(projectileController.gameObject);

@@ -1,0 +1,7 @@
+namespace Dalvavex
+{
+    public enum ConfigEntityType
+    {
+        Bool, Float
+    }
+}

@@ -1,0 +1,4 @@
+namespace Dalvavex
+{
+    public delegate void DelegateType();
+}

@@ -1,0 +1,7 @@
+namespace Dalvavex
+{
+    public interface IAttachable<T>
+    {
+        void Attach(T attached);
+    }
+}

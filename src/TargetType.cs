@@ -1,0 +1,7 @@
+namespace Dalvavex
+{
+    public enum TargetType
+    {
+        Player, Obstacle, Enemy
+    }
+}

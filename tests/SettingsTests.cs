@@ -1,0 +1,37 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Dalvavex.Tests
+{
+    public class SettingsTests : EngineTest
+    {
+        ConfigEntity music;
+        ConfigEntity grid;
+
+        void StartConfig()
+        {
+            music = Entity("MusicVolume", 0.3f);
+            grid = Entity("ShowGrid", 0, true);
+            grid.configEntityType = ConfigEntityType.Bool;
+            Engine.Build(() => Make<ConfigController>("Config").configEntities = new[] { music, grid });
+            Engine.Step();
+        }
+
+        [Fact]
+        public void DefaultsAreWrittenOnTheFirstStartAndASetValueIsReadBackOnTheNext()
+        {
+            StartConfig();
+            Assert.Contains("\"MusicVolume\"", File.ReadAllText(dataPath + "/config.dat"));
+            Assert.Equal(0.3f, ConfigController.GetConfigEntityFloatValue("MusicVolume"));
+
+            ConfigController.SetConfigEntityFloatValue("MusicVolume", 0.8f);
+            ConfigController.SetConfigEntityBoolValue("ShowGrid", false);
+            Engine.Reset();
+            StartConfig();
+
+            Assert.Equal(0.8f, music.EntityFloat);
+            Assert.False(ConfigController.GetConfigEntityBoolValue("ShowGrid"));
+        }
+    }
+}
