@@ -72,8 +72,13 @@ namespace Dalvavex.Example
             mission.MissionFinished();
             missionLoad = null;
             StepUntil(() => missionLoad, "the menu");
+            Text details = missionLoad.transform.Find("MissionDetails%/Details%").GetComponent<Text>();
             foreach (Transform button in missionLoad.transform.Find("MissionSelectPanel%/RectedPanel%/Content%"))
-                Say("Saved game listed: " + button.Find("MissionName%").GetComponent<Text>().text + ", " + button.Find("MissionDate%").GetComponent<Text>().text);
+            {
+                button.GetComponent<MissionButtonController>().Clicked();
+                Say("Saved game listed: " + button.Find("MissionName%").GetComponent<Text>().text + ", " + button.Find("MissionDate%").GetComponent<Text>().text
+                    + "; clicked, its details: " + details.text.Replace("\n", " | "));
+            }
         }
 
         static string Status()

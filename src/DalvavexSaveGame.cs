@@ -37,6 +37,7 @@ namespace Dalvavex
 
         toSave.game_Name = GameController.GameName;
         toSave.game_Id = GameController.GameId;
+        toSave.game_Score = MissionController.MissionScore;
         toSave.game_Date = System.DateTime.Now;
 
 

@@ -73,6 +73,8 @@ namespace Dalvavex
     {
         if (GameController.GameScheme != null)
         {
+            missionGraphic.sprite = GameController.GameScheme.missions[0].missionImage;
+            missionDetails.text = selectedGame.game_Name + "\n" + selectedGame.game_Score + "\n" + selectedGame.game_Date.ToString("yyyy-MM-dd HH:mm");
         }
     }
 }
