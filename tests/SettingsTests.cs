@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Dalvavex.Tests
@@ -32,6 +33,32 @@ namespace Dalvavex.Tests
 
             Assert.Equal(0.8f, music.EntityFloat);
             Assert.False(ConfigController.GetConfigEntityBoolValue("ShowGrid"));
+        }
+
+        [Fact]
+        public void AConfigDatThatIsNotJsonGivesTheDefaultsWhichReachTheirControlsAndAnUnknownNameLogsAnError()
+        {
+            File.WriteAllText(dataPath + "/config.dat", "not json");
+            Slider slider = null;
+            Toggle toggle = null;
+            Engine.Build(() =>
+            {
+                music = Entity("MusicVolume", 0.3f);
+                grid = Entity("ShowGrid", 0, true);
+                grid.configEntityType = ConfigEntityType.Bool;
+                Make<ConfigController>("Config").configEntities = new[] { music, grid };
+                slider = Make<Slider>("MusicSlider");
+                slider.gameObject.AddComponent<GetConfigValueController>().configEntity = music;
+                toggle = Make<Toggle>("GridToggle");
+                toggle.gameObject.AddComponent<GetConfigValueController>().configEntity = grid;
+            });
+            Engine.Step();
+
+            Assert.Equal(0.3f, slider.value);
+            Assert.True(toggle.isOn);
+            Assert.Contains("\"MusicVolume\"", File.ReadAllText(dataPath + "/config.dat"));
+            Assert.Equal(666, ConfigController.GetConfigEntityFloatValue("Unknown"));
+            Assert.Contains("Error: ConfigEntity in givenName not found!", Log);
         }
     }
 }
