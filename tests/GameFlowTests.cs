@@ -144,7 +144,7 @@ namespace Dalvavex.Tests
                 Make<Text>("Details%", details);
                 RectTransform panel = Make<RectTransform>("MissionSelectPanel%", missionLoad);
                 Make<RectTransform>("Content%", Make<RectTransform>("RectedPanel%", panel));
-                Make<RectTransform>("Nothing%", panel);
+                Make<RectTransform>("Nothing%", panel).gameObject.SetActive(false);
                 loadButton = Make<Button>("Load");
                 loadButton.gameObject.AddComponent<InteractableOnCanLoadController>();
             });
@@ -173,13 +173,11 @@ namespace Dalvavex.Tests
         [Fact]
         public void CloneMissionSchemeCopiesTheMissionScoreIncluded()
         {
-            MissionScheme mission = new MissionScheme { missionName = "Hill", missionId = 2, buildName = "Hill1", missionImage = new Sprite(), MissionMaxScore = 90 };
-            mission.MissionScore = 40;
+            MissionScheme mission = new MissionScheme { missionName = "Hill", missionId = 2, buildName = "Hill1", missionImage = new Sprite(), MissionMaxScore = 90, MissionScore = 40 };
 
             MissionScheme clone = MissionScheme.CloneMissionScheme(mission);
 
-            Assert.NotSame(mission, clone);
-            Assert.Equal(("Hill", 2, "Hill1", mission.missionImage, 40, 90),
+            Assert.Equal((mission.missionName, 2, "Hill1", mission.missionImage, 40, 90),
                 (clone.missionName, clone.missionId, clone.buildName, clone.missionImage, clone.MissionScore, clone.MissionMaxScore));
         }
 

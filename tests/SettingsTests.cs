@@ -10,12 +10,16 @@ namespace Dalvavex.Tests
         ConfigEntity music;
         ConfigEntity grid;
 
-        void StartConfig()
+        void StartConfig(System.Action controls = null)
         {
             music = Entity("MusicVolume", 0.3f);
             grid = Entity("ShowGrid", 0, true);
             grid.configEntityType = ConfigEntityType.Bool;
-            Engine.Build(() => Make<ConfigController>("Config").configEntities = new[] { music, grid });
+            Engine.Build(() =>
+            {
+                Make<ConfigController>("Config").configEntities = new[] { music, grid };
+                controls?.Invoke();
+            });
             Engine.Step();
         }
 
@@ -41,18 +45,13 @@ namespace Dalvavex.Tests
             File.WriteAllText(dataPath + "/config.dat", "not json");
             Slider slider = null;
             Toggle toggle = null;
-            Engine.Build(() =>
+            StartConfig(() =>
             {
-                music = Entity("MusicVolume", 0.3f);
-                grid = Entity("ShowGrid", 0, true);
-                grid.configEntityType = ConfigEntityType.Bool;
-                Make<ConfigController>("Config").configEntities = new[] { music, grid };
                 slider = Make<Slider>("MusicSlider");
                 slider.gameObject.AddComponent<GetConfigValueController>().configEntity = music;
                 toggle = Make<Toggle>("GridToggle");
                 toggle.gameObject.AddComponent<GetConfigValueController>().configEntity = grid;
             });
-            Engine.Step();
 
             Assert.Equal(0.3f, slider.value);
             Assert.True(toggle.isOn);

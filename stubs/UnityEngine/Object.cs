@@ -9,8 +9,13 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        string objectName;
 
-        public string name { get; set; }
+        public string name
+        {
+            get { return this is Component c ? c.gameObject.name : objectName; }
+            set { if (this is Component c) c.gameObject.name = value; else objectName = value; }
+        }
 
         public static implicit operator bool(Object o)
         {
