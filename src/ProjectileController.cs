@@ -4,7 +4,6 @@ namespace Dalvavex
 {
     public class ProjectileController : MonoBehaviour
     {
-        public enum ProjectileType {shoot, Rocket, Hover }
         public AnimationCurve velocityCurve;
         public float velocity;
         public float damage = 0;
@@ -22,6 +21,7 @@ namespace Dalvavex
 
         float distanceTraveled;
 
+        public enum ProjectileType {shoot, Rocket, Hover }
         public ProjectileType projectileType;
         public GameObject explosion;
 
