@@ -52,6 +52,7 @@ namespace Dalvavex {
         public static void NewGame(string givenName)
         {
             gameName = givenName;
+            MissionController.MissionScore = 0;
             Increment();
             GameId = gameInstanceCounter;
             StartNewGame();
@@ -124,6 +125,8 @@ namespace Dalvavex {
             if (instance.gameScheme != null)
             {
                 GameplayController.LoadingOn = false;
+                GameplayController.GameOn = false;
+                GameplayController.PauseOn = false;
                 LoadScene(instance.gameScheme.mainMenuScene);
             }
             else

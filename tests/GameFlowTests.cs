@@ -115,18 +115,17 @@ namespace Dalvavex.Tests
             Assert.True(mission.endScreen.activeSelf);
 
             File.Delete(dataPath + "/Scores/ save_Zed_3.dat");
-            GameplayController.PauseOn = false;
-            MissionController.SuperHP = 50;
             mission.MissionFinished();
             Assert.True(File.Exists(dataPath + "/Scores/ save_Zed_3.dat"));
             Engine.Steps(2);
             Assert.True(menuBuilt);
+            Assert.Equal((1f, false), (Time.timeScale, GameplayController.GameOn));
         }
 
         [Fact]
         public void SavedGamesAreListedAndAClickedOneShowsItsDetails()
         {
-            GameScheme scheme = Scheme("Mission1");
+            GameScheme scheme = Scheme("Menu");
             MissionLoadController missionLoad = null;
             Button loadButton = null;
             SceneManager.Register("Menu", () =>
@@ -153,10 +152,10 @@ namespace Dalvavex.Tests
             Assert.False(loadButton.interactable);
             Assert.True(missionLoad.transform.Find("MissionSelectPanel%/Nothing%").gameObject.activeSelf);
 
-            GameController.GameName = "Ann";
             MissionController.MissionScore = 42;
+            GameController.NewGame("Ann");
+            MissionController.MissionScore += 7;
             DalvavexSaveGame.Save();
-            SceneManager.LoadSceneAsync("Menu", LoadSceneMode.Single);
             Engine.Steps(3);
 
             Assert.True(loadButton.interactable);
@@ -167,7 +166,7 @@ namespace Dalvavex.Tests
             Assert.StartsWith(date, Find<Text>(listed, "MissionDate%").text);
             listed.GetComponent<MissionButtonController>().Clicked();
             Assert.Equal(scheme.missions[0].missionImage, Find<Image>(missionLoad, "MissionDetails%/Image%").sprite);
-            Assert.Matches("^Ann\n42\n" + date, Find<Text>(missionLoad, "MissionDetails%/Details%").text);
+            Assert.Matches("^Ann\n7\n" + date, Find<Text>(missionLoad, "MissionDetails%/Details%").text);
         }
 
         [Fact]
