@@ -24,7 +24,7 @@ namespace Dalvavex {
 
         IEnumerator ScrollThis(){
             creditsScrollRect.verticalNormalizedPosition = 1;
-            while(true){
+            while(creditsScrollRect.gameObject.activeSelf){
                 
                 creditsScrollRect.verticalNormalizedPosition += scrolingSpeed * 0.01f;
                 yield return new WaitForSeconds(0.01f);

@@ -23,7 +23,7 @@ namespace Dalvavex
 
         private void CreateSlider()
         {            
-            GameObject sliderObject = Instantiate(hpBarPrefab, transform.position, transform.rotation);
+            GameObject sliderObject = Instantiate(hpBarPrefab, transform);
             // Passing false keeps the prefab's local layout relative to this unit.
             sliderObject.transform.SetParent(this.transform, false);
             hpSlider = sliderObject.GetComponentInChildren<Slider>();

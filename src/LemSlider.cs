@@ -37,23 +37,23 @@ namespace Dalvavex
             switch (sliderAlign)
             {
                 case LemSliderAlign.Up:
-                    objectRect.anchoredPosition = new Vector2(0, objectRect.sizeDelta.y);
                     FullHeight();
+                    objectRect.anchoredPosition = new Vector2(0, objectRect.sizeDelta.y);
                     break;
 
                 case LemSliderAlign.Down:
-                    objectRect.anchoredPosition = new Vector2(0, -objectRect.sizeDelta.y);
                     FullHeight();
+                    objectRect.anchoredPosition = new Vector2(0, -objectRect.sizeDelta.y);
                     break;
 
                 case LemSliderAlign.Right:
-                    objectRect.anchoredPosition = new Vector2(objectRect.sizeDelta.x, 0);
                     FullWidth();
+                    objectRect.anchoredPosition = new Vector2(objectRect.sizeDelta.x, 0);
                     break;
 
                 case LemSliderAlign.Left:
-                    objectRect.anchoredPosition = new Vector2(-objectRect.sizeDelta.x, 0);
                     FullWidth();
+                    objectRect.anchoredPosition = new Vector2(-objectRect.sizeDelta.x, 0);
                     break;
 
                 default:

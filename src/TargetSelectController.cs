@@ -86,13 +86,16 @@ namespace Dalvavex {
             //Find nearest enemy
             foreach(GameObject enemy in SpawnerController.EnemyList)
             {
-                tempDistance = (enemy.transform.position - transform.position).magnitude;
-
-                if (tempDistance < distance)
+                if(enemy != null)
                 {
-                    target = enemy;
-                    distance = tempDistance;
-                }              
+                    tempDistance = (enemy.transform.position - transform.position).magnitude;
+
+                    if (tempDistance < distance)
+                    {
+                        target = enemy;
+                        distance = tempDistance;
+                    }
+                }
             }
 
             if(target != null)

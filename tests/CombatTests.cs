@@ -238,12 +238,13 @@ namespace Dalvavex.Tests
             HPController unit = null;
             Engine.Build(() =>
             {
-                unit = Make<HPController>("Unit");
+                unit = Unit<HPController>("Unit", -4, 4);
                 unit.baseHP = 10;
                 unit.gameObject.AddComponent<HPBarController>().hpBarPrefab = Prefab("Bar");
                 Make<Slider>("Slider", unit.GetComponent<HPBarController>().hpBarPrefab.transform);
             });
             Slider bar = unit.GetComponentInChildren<Slider>();
+            Assert.Equal(new Vector3(-4, 4, 0), bar.transform.position);
             Engine.Step();
             Assert.False(bar.gameObject.activeInHierarchy);
 
@@ -292,7 +293,9 @@ namespace Dalvavex.Tests
         {
             GameObject nearObstacle = Unit<RectTransform>("Near", 2).gameObject;
             ObstaclesController.TargetList.AddRange(new[] { Unit<RectTransform>("Far", 5).gameObject, nearObstacle });
-            SpawnerController.EnemyList.AddRange(new[] { Unit<RectTransform>("Enemy1", 0, -6).gameObject, Unit<RectTransform>("Enemy2", 0, 3).gameObject });
+            SpawnerController.EnemyList.AddRange(new[] { Unit<RectTransform>("Enemy1", 0, -6).gameObject, Unit<RectTransform>("Enemy2", 0, 3).gameObject, Unit<RectTransform>("Gone", 0, 1).gameObject });
+            Object.Destroy(SpawnerController.EnemyList[2]);
+            Engine.Step();
             AIDestinationSetter toObstacle = null;
             AIDestinationSetter toEnemy = null;
             RangeController range = null;

@@ -102,6 +102,10 @@ namespace Dalvavex.Tests
             Assert.Equal(0.69f, scroll.verticalNormalizedPosition, 3);
             credits.QuitCredits();
             Assert.False(scroll.gameObject.activeSelf || credits.GetComponentInChildren<Image>().gameObject.activeSelf);
+            Engine.Step();
+            credits.StartCredits();
+            Engine.Steps(30);
+            Assert.Equal(0.69f, scroll.verticalNormalizedPosition, 3);
         }
 
         [Fact]
@@ -120,11 +124,11 @@ namespace Dalvavex.Tests
         }
 
         [Theory]
-        [InlineData(LemSlider.LemSliderAlign.Up, 0, 50)]
-        [InlineData(LemSlider.LemSliderAlign.Down, 0, -50)]
-        [InlineData(LemSlider.LemSliderAlign.Right, 100, 0)]
-        [InlineData(LemSlider.LemSliderAlign.Left, -100, 0)]
-        public void AMenuWithASliderSlidesInAndOutOnItsSide(LemSlider.LemSliderAlign align, float hiddenX, float hiddenY)
+        [InlineData(LemSlider.LemSliderAlign.Up, 0, 50, false)]
+        [InlineData(LemSlider.LemSliderAlign.Down, 0, -1080, true)]
+        [InlineData(LemSlider.LemSliderAlign.Right, 100, 0, false)]
+        [InlineData(LemSlider.LemSliderAlign.Left, -1920, 0, true)]
+        public void AMenuWithASliderSlidesInAndOutOnItsSide(LemSlider.LemSliderAlign align, float hiddenX, float hiddenY, bool fullScreen)
         {
             GenericGUIController menu = null;
             Engine.Build(() =>
@@ -132,16 +136,17 @@ namespace Dalvavex.Tests
                 menu = Make<GenericGUIController>("Menu");
                 menu.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 50);
                 menu.gameObject.AddComponent<LemSlider>().sliderAlign = align;
+                menu.GetComponent<LemSlider>().isFullScreen = fullScreen;
             });
             RectTransform rect = menu.GetComponent<RectTransform>();
             Assert.Equal(new Vector2(hiddenX, hiddenY), rect.anchoredPosition);
 
             menu.SwitchGUI();
-            Engine.Steps(7);
+            Engine.Steps(120);
             Assert.Equal(new Vector2(0, 0), rect.anchoredPosition);
             Assert.True(menu.GiveState());
             menu.SwitchGUI();
-            Engine.Steps(7);
+            Engine.Steps(120);
             Assert.Equal(new Vector2(hiddenX, hiddenY), rect.anchoredPosition);
         }
 
