@@ -3,25 +3,28 @@ using UnityEngine;
 namespace Dalvavex
 {
     /// <summary>
-    /// Sets the gameObject active or inactive dependent on GameOn state.
+    /// Sets the gameObject's children active or inactive dependent on GameOn state.
     /// </summary>
     public class ActiveOnGameOnController : MonoBehaviour
     {
         // Update is called once per frame
         void Update()
         {
-            if (GameplayController.GameOn)
+            foreach (Transform child in transform)
             {
-                if (!gameObject.activeSelf)
+                if (GameplayController.GameOn)
                 {
-                    gameObject.SetActive(true);
+                    if (!child.gameObject.activeSelf)
+                    {
+                        child.gameObject.SetActive(true);
+                    }
                 }
-            }
-            else
-            {
-                if (gameObject.activeSelf)
+                else
                 {
-                    gameObject.SetActive(false);
+                    if (child.gameObject.activeSelf)
+                    {
+                        child.gameObject.SetActive(false);
+                    }
                 }
             }
         }

@@ -61,18 +61,13 @@ namespace Dalvavex.Tests
         [Fact]
         public void MissionStartFillsTheHudAndTurnsTheGameOn()
         {
-            GameObject menuOnly = null;
-            Engine.Build(() => menuOnly = Make<ActiveOnGameOnController>("MenuOnly").gameObject);
+            GameObject inGame = null;
+            Engine.Build(() => inGame = Make<RectTransform>("Hud", Make<ActiveOnGameOnController>("InGame")).gameObject);
             Engine.Step();
-            Assert.False(menuOnly.activeSelf);
+            Assert.False(inGame.activeSelf);
 
             MissionController mission = null;
-            GameObject inGame = null;
-            Engine.Build(() =>
-            {
-                mission = MissionHud();
-                inGame = Make<ActiveOnGameOnController>("InGame").gameObject;
-            });
+            Engine.Build(() => mission = MissionHud());
             MissionController.MissionScore = 7;
             Engine.Step();
 
