@@ -38,7 +38,8 @@ namespace Dalvavex
         private void Die()
         {
             // Obstacles, targets and allies trigger an A* rescan so that paths see the freed
-            // cells.
+            // cells; deactivating first frees them before Destroy takes effect.
+            gameObject.SetActive(false);
             if(gameObject.tag == "Obstacle")
             {
                 AstarPath.active.Scan();
