@@ -97,13 +97,20 @@ namespace Dalvavex
             bf.Binder = new SaveDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/keys.dat", FileMode.Open);
 
-            KeyBinds kb = (KeyBinds)bf.Deserialize(file);
-
-
-
-            file.Close();
-            primaryKeys = kb.primary_Keys;
-            secondaryKeys = kb.secondary_Keys;
+            try
+            {
+                KeyBinds kb = (KeyBinds)bf.Deserialize(file);
+                primaryKeys = kb.primary_Keys;
+                secondaryKeys = kb.secondary_Keys;
+            }
+            catch (System.Runtime.Serialization.SerializationException)
+            {
+                RefreshDictionaries();
+            }
+            finally
+            {
+                file.Close();
+            }
         }
         else
         {

@@ -81,7 +81,7 @@ namespace Dalvavex
         {
             if (isWaitingPrimary)
             {
-                if (Input.anyKey)
+                if (Input.anyKeyDown)
                 {
                     foreach (KeyCode c in System.Enum.GetValues(typeof(KeyCode)))
                     {
@@ -97,7 +97,7 @@ namespace Dalvavex
             }
             if (isWaitingSecondary)
             {
-                if (Input.anyKey)
+                if (Input.anyKeyDown)
                 {
                     foreach (KeyCode c in System.Enum.GetValues(typeof(KeyCode)))
                     {

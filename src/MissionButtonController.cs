@@ -45,11 +45,10 @@ namespace Dalvavex
 
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(pathToAttach, FileMode.Open);
-
-            loadedStatus = (GameStatus)bf.Deserialize(file);
-
-            file.Close();
+            using (FileStream file = File.Open(pathToAttach, FileMode.Open))
+            {
+                loadedStatus = (GameStatus)bf.Deserialize(file);
+            }
 
             gameName.text = loadedStatus.game_Name;
             gameDate.text = File.GetLastWriteTime(pathToAttach).ToString("yyyy-MM-dd HH:mm");

@@ -116,6 +116,7 @@ namespace Dalvavex.Tests
         [Fact]
         public void AClickedBindingButtonWaitsPulsingTakesTheNextKeyAndKeysDatKeepsItForTheNextStart()
         {
+            File.WriteAllText(dataPath + "/keys.dat", "old");
             DisplayKeyBindsController display = null;
             Engine.Build(() =>
             {
@@ -144,6 +145,8 @@ namespace Dalvavex.Tests
             Assert.Equal(-65f, content.GetChild(1).GetComponent<RectTransform>().anchoredPosition.y);
             Assert.Equal(("Up", "W", "UpArrow"), (first.labelText.text, first.primaryButtonText.text, first.secondaryButtonText.text));
 
+            Input.Press(KeyCode.X);
+            Engine.Step();
             first.PrimaryClicked();
             LemPulse pulse = first.primaryButtonText.GetComponent<LemPulse>();
             Assert.Equal(("???", Color.red, true), (first.primaryButtonText.text, first.primaryButtonText.color, pulse.onOff));
@@ -157,6 +160,7 @@ namespace Dalvavex.Tests
             Engine.Build(() => Keys());
             Assert.Equal((KeyCode.Z, KeyCode.UpArrow), (DalvavexInput.GiveButtons()[0].PrimaryCode, DalvavexInput.GiveButtons()[0].SecondaryCode));
             Assert.Equal(KeyCode.Z, DalvavexInput.PrimaryKeys["Up"]);
+            Assert.DoesNotContain("Exception", Log);
         }
     }
 }

@@ -477,6 +477,11 @@ namespace UnityEngine
             get { return held.Count > 0; }
         }
 
+        public static bool anyKeyDown
+        {
+            get { return down.Count > 0; }
+        }
+
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
