@@ -153,12 +153,12 @@ namespace Dalvavex
         IEnumerator Mute(float givenMutedVolume, float givenMutingTime)
         {
             float muteSteps = 50f;
-            while (musicSourceStatic.volume > givenMutedVolume)
+            coroutineCounter++;
+            while (musicSourceStatic.volume > givenMutedVolume && coroutineCounter > 0)
             {
                 musicSourceStatic.volume -= (baseMusicVolume - givenMutedVolume) / muteSteps;
                 yield return new WaitForSeconds(givenMutingTime / muteSteps);
             }
-            coroutineCounter++;
         }
 
         public static void UnMuteMusic()
@@ -172,9 +172,10 @@ namespace Dalvavex
             coroutineCounter--;
             if (coroutineCounter == 0)
             {
+                float unMuteStep = (baseMusicVolume - musicSourceStatic.volume) / unMuteSteps;
                 while (musicSourceStatic.volume < baseMusicVolume)
                 {
-                    musicSourceStatic.volume += (baseMusicVolume - instance.audioSettings.musicMutedVolume) / unMuteSteps;
+                    musicSourceStatic.volume += unMuteStep;
                     yield return new WaitForSeconds(instance.audioSettings.unMutingTime / unMuteSteps);
                 }
             }
@@ -219,6 +220,7 @@ namespace Dalvavex
         public static void FreezeMusic()
         {
             musicSourceStatic.Stop();
+            playMusic = false;
         }
         /// <summary>
         /// Starts new music in case it was paused before.
@@ -226,6 +228,7 @@ namespace Dalvavex
         public static void MeltMusic()
         {
             musicSourceStatic.Play();
+            playMusic = true;
         }
 
         IEnumerator KeepMusic()

@@ -50,6 +50,7 @@ namespace Dalvavex.Tests
             AudioController.PlaySpecyficMusic(theme);
             Assert.Equal(theme, music.clip);
 
+            AudioController.ChangeMusicVolume(0.05f);
             AudioController.PlayOnSecond(theme);
             Engine.Steps(60);
             Assert.Equal(0f, music.volume);
@@ -57,7 +58,7 @@ namespace Dalvavex.Tests
             AudioController.BackTo1st();
             Engine.Steps(80);
             Assert.False(music2nd.isPlaying);
-            Assert.True(music.volume >= 0.4f);
+            Assert.True(music.volume >= 0.05f);
         }
 
         [Fact]
@@ -73,6 +74,9 @@ namespace Dalvavex.Tests
             Engine.Steps(60);
             Assert.Equal(longFx, fx.clip);
             Assert.True(music.volume <= audio.audioSettings.musicMutedVolume);
+            Engine.Steps(150);
+            Assert.True(music.volume >= 0.4f);
+            AudioController.PlayFXNow(audio.noBeeps.clips[0], true);
             Engine.Steps(150);
             Assert.True(music.volume >= 0.4f);
         }
@@ -99,6 +103,7 @@ namespace Dalvavex.Tests
             audio.ChangeMusicVolumePlayer(0.7f);
             Assert.Equal((0.7f, 0.7f), (music.volume, music2nd.volume));
             AudioController.FreezeMusic();
+            Engine.Steps(70);
             Assert.False(music.isPlaying);
             AudioController.MeltMusic();
             Assert.True(music.isPlaying);
