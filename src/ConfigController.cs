@@ -43,6 +43,7 @@ namespace Dalvavex
             {
                 foreach (ConfigEntity configEntity in configStaticEntities)
                 {
+                    configEntity.SetDefault();
                     foreach (ConfigEntitySave configEntitySave in config.config_List)
                     {
                         if (configEntitySave.entity_Name == configEntity.entityName)

@@ -37,6 +37,10 @@ namespace Dalvavex.Tests
 
             Assert.Equal(0.8f, music.EntityFloat);
             Assert.False(ConfigController.GetConfigEntityBoolValue("ShowGrid"));
+            File.WriteAllText(dataPath + "/config.dat", "{\"config_List\":[]}");
+            Engine.Reset();
+            StartConfig();
+            Assert.True(grid.EntityBool);
         }
 
         [Fact]
