@@ -52,6 +52,7 @@ namespace Dalvavex
             }
             else
             {
+                destinationSetter.target = tempTarget;
                 transform.localRotation = baseRotation;
             }
         }

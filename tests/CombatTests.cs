@@ -320,6 +320,7 @@ namespace Dalvavex.Tests
             nearObstacle.transform.position = new Vector3(9, 0, 0);
             walker.transform.position = new Vector3(0.1f, 0, 0);
             Engine.Step();
+            Assert.Same(nearObstacle.transform, toObstacle.target);
             Assert.Equal(1, range.transform.up.y, 3);
             Assert.Equal(1, walker.GetComponent<Animator>().GetFloat("Blend"), 3);
         }
