@@ -42,7 +42,7 @@ namespace Dalvavex
 
         void Update()
         {
-            if (superHP <= 0 && GameplayController.GameOn)
+            if (superHP <= 0 && GameplayController.GameOn && !GameplayController.PauseOn)
             {
                 GameOver();
             }
