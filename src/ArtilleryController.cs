@@ -27,7 +27,7 @@ namespace Dalvavex
             {
                 if (boom != null)
                 {
-                    GameObject projectile = Instantiate(boom, transform.position + (Vector3)Random.insideUnitCircle * radius, transform.rotation);
+                    Instantiate(boom, transform.position + (Vector3)Random.insideUnitCircle * radius, transform.rotation);
                 }
                 yield return new WaitForSeconds(timeDelay);
             }

@@ -21,7 +21,7 @@ namespace Dalvavex
         /// </summary>
         public void ActivateDrop()
         {
-            GameObject projectile = Instantiate(dropObject, transform.position, transform.rotation);
+            Instantiate(dropObject, transform.position, transform.rotation);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Dalvavex
      vMargin * 2 + vRect.sizeDelta.y + Mathf.Abs(vMultiplier) * ((size - 1) * (vSpacing + vRect.sizeDelta.y)));
     for (int i = 0; i < size; i++)
     {
-      GameObject element = Instantiate(givenPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+      GameObject element = Instantiate(givenPrefab, Vector3.zero, Quaternion.identity);
       element.transform.SetParent(givenConteiner.transform, false);
       RectTransform eRect = element.GetComponent<RectTransform>();
       eRect.anchoredPosition = new Vector2(hMultiplier * (hMargin + vRect.sizeDelta.x / 2 + i * (vRect.sizeDelta.x + hSpacing)),

@@ -84,7 +84,7 @@ namespace Dalvavex
                 {
                     ammo = 0;
                 }
-                AmmoGUIController.Update(((float)ammo) / ((float)instance.startAmmo));
+                AmmoGUIController.Update((float)ammo / instance.startAmmo);
             }
         }
 

@@ -43,7 +43,7 @@ namespace Dalvavex
 
         foreach (string path in DalvavexSaveGame.GiveLoadPaths())
         {
-            GameObject missionSelectButton = Instantiate(missionButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject missionSelectButton = Instantiate(missionButtonPrefab, Vector3.zero, Quaternion.identity);
             missionSelectButton.transform.SetParent(missionSelectPanelContent.transform, false);
             missionSelectButton.transform.localPosition = new Vector3(0, -buttonMargin - (index * (missionSelectButtonRect.sizeDelta.y + buttonMargin)), 0);
 

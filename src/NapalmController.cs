@@ -23,7 +23,7 @@ namespace Dalvavex
             {
                 if (boom != null)
                 {
-                    GameObject clone = Instantiate<GameObject>(boom, transform.position + direction.normalized * (distance / 2) + -direction.normalized * ((i)*distance / noOfBooms), transform.rotation);
+                    Instantiate<GameObject>(boom, transform.position + direction.normalized * (distance / 2) + -direction.normalized * ((i)*distance / noOfBooms), transform.rotation);
                 }
                 yield return new WaitForSeconds(timeDelay);
             }

@@ -76,7 +76,7 @@ namespace Dalvavex
         {
             if (explosion != null)
             {
-                GameObject clone = Instantiate<GameObject>(explosion, transform.position, transform.rotation);
+                Instantiate<GameObject>(explosion, transform.position, transform.rotation);
             }
         }
     }
