@@ -56,12 +56,12 @@ namespace Dalvavex {
             }
             else
             {
-                shakeTans = new Vector3(0, 0, 0);
+                shakeTans = Vector3.zero;
             }
 
             if (rotShake | transShake)
             {
-                if (shakeAngle != 0 | !shakeTans.Equals(new Vector3(0, 0, 0)))
+                if (shakeAngle != 0 | !shakeTans.Equals(Vector3.zero))
                 {
                     CameraController.SetTempCameraOffset(shakeTans, shakeAngle);
                 }

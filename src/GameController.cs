@@ -154,10 +154,10 @@ namespace Dalvavex {
         /// </summary>
         static void SaveProgress()
         {
-            DalvavexProgress e = new DalvavexProgress();
-            e.gameInstanceProgress = gameInstanceCounter;
+            DalvavexProgress progress = new DalvavexProgress();
+            progress.gameInstanceProgress = gameInstanceCounter;
 
-            File.WriteAllText(Application.persistentDataPath + "/prog.dat", JsonUtility.ToJson(e));
+            File.WriteAllText(Application.persistentDataPath + "/prog.dat", JsonUtility.ToJson(progress));
         }
 
         /// <summary>
@@ -167,17 +167,17 @@ namespace Dalvavex {
         {
             if (File.Exists(Application.persistentDataPath + "/prog.dat"))
             {
-                DalvavexProgress e = null;
+                DalvavexProgress progress = null;
                 try
                 {
-                    e = JsonUtility.FromJson<DalvavexProgress>(File.ReadAllText(Application.persistentDataPath + "/prog.dat"));
+                    progress = JsonUtility.FromJson<DalvavexProgress>(File.ReadAllText(Application.persistentDataPath + "/prog.dat"));
                 }
                 catch (System.ArgumentException)
                 {
-                    e = null;
+                    progress = null;
                 }
 
-                gameInstanceCounter = e != null ? e.gameInstanceProgress : 0;
+                gameInstanceCounter = progress != null ? progress.gameInstanceProgress : 0;
             }
             else
             {
