@@ -26,7 +26,7 @@ namespace Dalvavex {
         public ShakeExponent shakeExponent = ShakeExponent.Two;
 
         float shakeAngle;
-        Vector3 shakeTans;
+        Vector3 shakeOffset;
 
         static EffectController instance;
         void Awake()
@@ -51,19 +51,19 @@ namespace Dalvavex {
 
             if (transShake)
             {
-                shakeTans = new Vector3(maxShakeOffset * Mathf.Pow(trauma, (float)shakeExponent) * 2 * (-0.5f + Mathf.PerlinNoise((Time.time) * shakeOffsetScale, 0)),
+                shakeOffset = new Vector3(maxShakeOffset * Mathf.Pow(trauma, (float)shakeExponent) * 2 * (-0.5f + Mathf.PerlinNoise((Time.time) * shakeOffsetScale, 0)),
                     maxShakeOffset * Mathf.Pow(trauma, (float)shakeExponent) * 2 * (-0.5f + Mathf.PerlinNoise(0, (Time.time) * shakeOffsetScale)), -10);
             }
             else
             {
-                shakeTans = Vector3.zero;
+                shakeOffset = Vector3.zero;
             }
 
             if (rotShake | transShake)
             {
-                if (shakeAngle != 0 | !shakeTans.Equals(Vector3.zero))
+                if (shakeAngle != 0 | !shakeOffset.Equals(Vector3.zero))
                 {
-                    CameraController.SetTempCameraOffset(shakeTans, shakeAngle);
+                    CameraController.SetTempCameraOffset(shakeOffset, shakeAngle);
                 }
             }
 
